@@ -57,7 +57,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 lockImgs[i] = rawImages[i].Find("Obj_lock" + i).gameObject;
                 // Chinese uses columns 2 and 3 for name and condition, English uses columns 6 and
                 // 7.
-                if (UiLanguage.Ltype == LanguageType.Chinese)
+                if (MultiLanguageMgr.LType == LanguageType.Chinese)
                 {
                     names[i].text = ConfigMgr.ScenesConfig[i.ToString()][2];
                     conditions[i].text = ConfigMgr.ScenesConfig[i.ToString()][3];
@@ -186,7 +186,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                     curValue = maxValue;
                 }
                 string scale = ((double)curValue / (double)maxValue * 100d).ToString("0.0") + "%";
-                if (UiLanguage.Ltype == LanguageType.Chinese)
+                if (MultiLanguageMgr.LType == LanguageType.Chinese)
                 {
                     conditions[i].text = "吞噬进度 " + scale;
                 }
@@ -201,7 +201,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
             else
             {
                 lockImgs[i].SetActive(true);
-                if (UiLanguage.Ltype == LanguageType.Chinese)
+                if (MultiLanguageMgr.LType == LanguageType.Chinese)
                 {
                     conditions[i].text = ConfigMgr.ScenesConfig[i.ToString()][3];
                 }

@@ -14,6 +14,7 @@ namespace BlackHole
         {
             base.Awake();
             Close(false);
+            EventControl.AddListener<string, bool>(this, Singleton<AdsManager>.Instance.removeAdsAds, AdsDone);
         }
         public override void BtnClick(GameObject btn)
         {

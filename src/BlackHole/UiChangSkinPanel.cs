@@ -29,6 +29,7 @@ namespace BlackHole
 		protected override void Awake()
 		{
 			base.Awake();
+			EventControl.AddListener<string>(this, "AdsDone", AdsDone);
 
 			// Created before the list is built so SetTips in Show and the scroll callback always
 			// has a tips panel to use.

@@ -13,6 +13,7 @@ namespace BlackHole
         protected override void Awake()
         {
             base.Awake();
+            EventControl.AddListener<string>(this, "AdsDone", AdsDone);
         }
 
         public override void BtnClick(GameObject btn)

@@ -1,0 +1,8 @@
+namespace SoulEngine
+{
+    public static class Log
+    {
+        public static void Debug(string message) => UnityEngine.Debug.Log(message);
+        public static void Error(string message) => UnityEngine.Debug.LogError(message);
+    }
+}
