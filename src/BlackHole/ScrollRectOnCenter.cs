@@ -24,6 +24,7 @@ namespace BlackHole
 
         public void OnDrag(PointerEventData eventData)
         {
+            middleIndex = -1;
             Vector3 position = content.anchoredPosition3D;
             content.anchoredPosition3D = new Vector3(position.x + eventData.delta.x, position.y, position.z);
         }
