@@ -1,10 +1,8 @@
 using System.IO;
-using System.Linq;
 using BlackHole;
 using SoulEngine;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -3,7 +3,6 @@ using System.Linq;
 using BlackHole;
 using SoulEngine;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
