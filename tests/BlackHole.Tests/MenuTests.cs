@@ -89,7 +89,6 @@ public partial class MenuTests
     {
         Start();
         Host.Press("Point_Skin");
-        Host.Press("Point_Skin");
         Assert.Equal(1.08f, Scale("Btn_Skin"), 3);
         Host.Release("Point_Skin");
         Assert.Equal(1f, Scale("Btn_Skin"));
