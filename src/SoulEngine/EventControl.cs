@@ -12,7 +12,7 @@ namespace SoulEngine
 
         public static void AddListener<T>(object owner, string name, Action<T> action) => listeners.Add((owner, name, action));
         public static void AddListener<T1, T2>(object owner, string name, Action<T1, T2> action) => listeners.Add((owner, name, action));
-        public static void RemvoeListener(object owner) => listeners.RemoveAll(l => l.owner == owner);
+        public static void RemoveListener(object owner) => listeners.RemoveAll(l => l.owner == owner);
 
         public static void Dispatch(object sender, string name) => Call<Action>(name, a => a());
         public static void Dispatch<T>(object sender, string name, T arg) => Call<Action<T>>(name, a => a(arg));

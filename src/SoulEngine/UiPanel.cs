@@ -65,6 +65,6 @@ namespace SoulEngine.UI
 
         public T GetMediator<T>() => GetComponent<T>();
 
-        protected virtual void OnDestroy() => EventControl.RemvoeListener(this);
+        protected virtual void OnDestroy() => EventControl.RemoveListener(this);
     }
 }

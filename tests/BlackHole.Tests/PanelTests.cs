@@ -121,7 +121,7 @@ public partial class MenuTests
         SDKManager.Instance.Paid = true;
         Tap("Btn_ActiveBuy");
         Tap("Btn_Buy");
-        EventControl.RemvoeListener(this);
+        EventControl.RemoveListener(this);
         Assert.Equal((1500, 1, 22), (HoleDataMgr.UserData.CurCoin, HoleDataMgr.UserData.buyCoin, unlocked));
         Assert.NotNull(HoleDataMgr.UserData.GetSkin(22));
         Assert.Contains("\"CurCoin\":1500", File.ReadAllText(Path.Combine(SaveFolder, "UserData.json")));
