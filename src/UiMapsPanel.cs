@@ -45,7 +45,6 @@ public class UiMapsPanel : UiPanel
     /// </summary>
     private int RandomUnlockMap()
     {
-        int id = 1;
         List<int> tempList = new List<int>();
         for (int i = 1; i < 6; i++)
         {
@@ -54,8 +53,7 @@ public class UiMapsPanel : UiPanel
                 tempList.Add(i);
             }
         }
-        id = tempList[UnityEngine.Random.Range(0, tempList.Count)];
-        return id;
+        return tempList[UnityEngine.Random.Range(0, tempList.Count)];
     }
     void Refresh()
     {
@@ -87,21 +85,21 @@ public class UiMapsPanel : UiPanel
                 btnMap.enabled = true;
                 mapCell.gameObject.GetChildByName("Obj_Tips").SetActive(false);
                 mapCell.gameObject.GetChildByName("Obj_unlock").SetActive(false);
-                string NEW = MultiLanguageMgr.GetText(10007);
-                string high_score = MultiLanguageMgr.GetText(10008);
+                string bestScore = MultiLanguageMgr.GetText(10007);
+                string bestProgress = MultiLanguageMgr.GetText(10008);
                 if (BlackHole.HoleDataMgr.UserData.GameModel == 1 || BlackHole.HoleDataMgr.UserData.GameModel == 2)
                 {
-                    labUnlock.text = NEW + "：" + BlackHole.HoleDataMgr.UserData.GetMaxScore(mapId).ToString();
+                    labUnlock.text = bestScore + "：" + BlackHole.HoleDataMgr.UserData.GetMaxScore(mapId).ToString();
                 }
                 else
                 {
-                    labUnlock.text = high_score + "：" + BlackHole.HoleDataMgr.UserData.GetMaxProgress(mapId).ToString() + "%";
+                    labUnlock.text = bestProgress + "：" + BlackHole.HoleDataMgr.UserData.GetMaxProgress(mapId).ToString() + "%";
                 }
             }
             else
             {
-                int nLfjr = int.Parse(arrCityConfig[12]);
-                int iCnt = 11101 + int.Parse(arrCityConfig[0]);
+                int needValue = int.Parse(arrCityConfig[12]);
+                int conditionTextId = 11101 + int.Parse(arrCityConfig[0]);
                 int nowValue = 0;
                 if (mapId == 1)
                 {
@@ -115,7 +113,7 @@ public class UiMapsPanel : UiPanel
                 {
 
                     nowValue = BlackHole.HoleDataMgr.UserData.WatchAdsCount;
-                    changanNum = nLfjr;
+                    changanNum = needValue;
                 }
                 else if (mapId == 4)
                 {
@@ -125,11 +123,11 @@ public class UiMapsPanel : UiPanel
                 {
                     nowValue = BlackHole.HoleDataMgr.UserData.FinishSingleModel;
                 }
-                if (nowValue > nLfjr)
+                if (nowValue > needValue)
                 {
-                    nowValue = nLfjr;
+                    nowValue = needValue;
                 }
-                labUnlock.text =MultiLanguageMgr.GetText(iCnt) + "(" + nowValue + "/" + nLfjr + ")";
+                labUnlock.text =MultiLanguageMgr.GetText(conditionTextId) + "(" + nowValue + "/" + needValue + ")";
                 mapCell.gameObject.GetChildByName("Obj_unlock").SetActive(true);
                 GameObject objTips = mapCell.gameObject.GetChildByName("Obj_Tips");
                 if (this.tempTryMap != 0 && mapId == this.tempTryMap)
@@ -289,15 +287,15 @@ public class UiMapsPanel : UiPanel
                 SDKManager.Instance.Event("unlock_changan");
                 changanObj.GetChildByName("Obj_unlock").SetActive(false);
                 changanAdsObj.SetActive(false);
-                string NEW = MultiLanguageMgr.GetText(10007);
-                string high_score = MultiLanguageMgr.GetText(10008);
+                string bestScore = MultiLanguageMgr.GetText(10007);
+                string bestProgress = MultiLanguageMgr.GetText(10008);
                 if (BlackHole.HoleDataMgr.UserData.GameModel == 1 || BlackHole.HoleDataMgr.UserData.GameModel == 2)
                 {
-                    changanObj.GetTextByName("Lab_unlock").text = NEW + "：" + BlackHole.HoleDataMgr.UserData.GetMaxScore(3).ToString();
+                    changanObj.GetTextByName("Lab_unlock").text = bestScore + "：" + BlackHole.HoleDataMgr.UserData.GetMaxScore(3).ToString();
                 }
                 else
                 {
-                    changanObj.GetTextByName("Lab_unlock").text = high_score + "：" + BlackHole.HoleDataMgr.UserData.GetMaxProgress(3).ToString() + "%";
+                    changanObj.GetTextByName("Lab_unlock").text = bestProgress + "：" + BlackHole.HoleDataMgr.UserData.GetMaxProgress(3).ToString() + "%";
                 }
                 BigSmall();
             }
