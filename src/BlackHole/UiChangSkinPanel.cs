@@ -54,7 +54,7 @@ namespace BlackHole
 			TrCurMiddleItem = ScrollRect.MiddleItem;
 			ShowDuiImage(TrCurMiddleItem);
 
-			ListentorScrollStopCallback();
+			ListenToScrollStopCallback();
 		}
 
 		public override void BtnClick(GameObject btn)
@@ -159,7 +159,7 @@ namespace BlackHole
 			}
 		}
 
-		private void ListentorScrollStopCallback()
+		private void ListenToScrollStopCallback()
 		{
 			TrContent.anchoredPosition3D = new Vector3(TrContent.sizeDelta.x / 2, -122, 0);
 			ScrollRect.StopScrollCallback = (obj) =>
