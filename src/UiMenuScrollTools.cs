@@ -28,7 +28,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     /// <summary>
     /// Normalized snap positions for five maps, top to bottom; index 0 is 1.0, the top.
     /// </summary>
-    private float[] array = { 1f, 0.75f, 0.5f, 0.25f, 0.0f };
+    private float[] snapPositions = { 1f, 0.75f, 0.5f, 0.25f, 0.0f };
     public UiMenuPanel uiMenuPanel;
     private ScrollRect scrollRect;
     private bool isDrag;
@@ -113,7 +113,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         // Waits one frame before the first highlight so the layout is already built.
         yield return null;
-        HightLightImage(0);
+        HighLightImage(0);
     }
 
 
@@ -126,7 +126,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
             if (scrollRect.velocity.magnitude < 120)
             {
                 int index = CheckIndex();
-                targetPosition = array[index];
+                targetPosition = snapPositions[index];
                 scrollRect.verticalNormalizedPosition = Mathf.Lerp(scrollRect.verticalNormalizedPosition, targetPosition, Time.deltaTime * moveSpeed);
                 EnableUnlock(true);
                 ShowCityName(true, index);
@@ -136,13 +136,13 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
             else
             {
                 int index = CheckIndex();
-                HightLightImage(index);
+                HighLightImage(index);
             }
         }
         else
         {
             int index = CheckIndex();
-            HightLightImage(index);
+            HighLightImage(index);
         }
     }
 
@@ -185,7 +185,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 {
                     curValue = maxValue;
                 }
-                string scale = ((double)curValue / (double)maxValue * 100d).ToString("0.0") + "%";
+                string scale = ((double)curValue / maxValue * 100d).ToString("0.0") + "%";
                 if (MultiLanguageMgr.LType == LanguageType.Chinese)
                 {
                     conditions[i].text = "吞噬进度 " + scale;
@@ -218,7 +218,7 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         }
     }
 
-    public void HightLightImage(int index)
+    public void HighLightImage(int index)
     {
         if (rawImages != null && rawImages.Length > 0)
         {
@@ -265,10 +265,10 @@ public class UiMenuScrollTools : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         float value = scrollRect.verticalNormalizedPosition;
         int index = 0;
-        float offset = Mathf.Abs(array[index] - value);
-        for (int i = 0; i < array.Length; i++)
+        float offset = Mathf.Abs(snapPositions[index] - value);
+        for (int i = 0; i < snapPositions.Length; i++)
         {
-            float temp = Mathf.Abs(array[i] - value);
+            float temp = Mathf.Abs(snapPositions[i] - value);
             if (temp < offset)
             {
                 index = i;
